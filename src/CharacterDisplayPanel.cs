@@ -240,7 +240,7 @@ public class CharacterDisplayPanel : MonoBehaviour
         for (int i = 0; i < BatProfiler.instance.GetSelectedScenarioSelectedSide().players.Length; ++i)
         {
             int characterIndex = BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().selectedPlayerCharacters[i];
-            if (BatProfiler.instance.GetSelectedScenarioSelectedSide().beltAccess && BatProfiler.instance.GetSelectedScenarioSelectedSide().players[i].characters[characterIndex].character.belt > 0)
+            if (BatProfiler.instance.GetSelectedScenarioSelectedSide().beltAccess && BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedPlayerCharacterData(i).belt > 0)
                 containsBeltGadgets = true;
         }
 
@@ -358,9 +358,9 @@ public class CharacterDisplayPanel : MonoBehaviour
         int playerIndex = parameters[0];
         int characterIndex = parameters[1];
         int abilityIndex = parameters[2];
-        // The index pair comes from the build pass, so this resolves the same player's selected
-        // character that was shown.
-        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSide().players[playerIndex].characters[characterIndex].character;
+        // This resolves the same player's selected character, alternative included, that the tab
+        // shows.
+        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedPlayerCharacterData(playerIndex);
         BatProfiler.instance.DisplayAbility(character.abilities[abilityIndex].ability, character.abilities[abilityIndex].level, character.names[ApplicationManager.instance.language], character.genders[ApplicationManager.instance.language]);
     }
 
@@ -368,7 +368,7 @@ public class CharacterDisplayPanel : MonoBehaviour
     {
         int playerIndex = parameters[0];
         int characterIndex = parameters[1];
-        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSide().players[playerIndex].characters[characterIndex].character;
+        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedPlayerCharacterData(playerIndex);
         // The belt is displayed with the shared beltAbility, and its level is the character's belt
         // value as text.
         BatProfiler.instance.DisplayAbility(BatProfiler.instance.beltAbility, character.belt.ToString(), character.names[ApplicationManager.instance.language], character.genders[ApplicationManager.instance.language]);
@@ -379,7 +379,7 @@ public class CharacterDisplayPanel : MonoBehaviour
         int playerIndex = parameters[0];
         int characterIndex = parameters[1];
         int abilityIndex = parameters[2];
-        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSide().players[playerIndex].characters[characterIndex].character.association;
+        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedPlayerCharacterData(playerIndex).association;
         BatProfiler.instance.DisplayAbility(character.abilities[abilityIndex].ability, character.abilities[abilityIndex].level, character.names[ApplicationManager.instance.language], character.genders[ApplicationManager.instance.language]);
     }
 
@@ -388,7 +388,7 @@ public class CharacterDisplayPanel : MonoBehaviour
         int playerIndex = parameters[0];
         int characterIndex = parameters[1];
         int abilityIndex = parameters[2];
-        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSide().players[playerIndex].characters[characterIndex].character.lieutenant;
+        CharacterData character = BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedPlayerCharacterData(playerIndex).lieutenant;
         BatProfiler.instance.DisplayAbility(character.abilities[abilityIndex].ability, character.abilities[abilityIndex].level, character.names[ApplicationManager.instance.language], character.genders[ApplicationManager.instance.language]);
     }
 

@@ -35,11 +35,11 @@ public class PowerDisplayPanel : MonoBehaviour
         }
         effect.text = power.effects[ApplicationManager.instance.language].texts[index];
 
-        // Placeholder words per language; languages 3 and above get no character substitution
-        // here.
-        string[] possessive = { "[possessor]", "[possesseur]", "[poseedor]" };
+        // One placeholder per language, in the same order as the language index. The length check
+        // skips the replacement for any language past the fourth.
+        string[] possessive = { "[possessor]", "[possesseur]", "[poseedor]", "[Anwender]" };
 
-        if (character != "" && ApplicationManager.instance.language < 3)
+        if (character != "" && ApplicationManager.instance.language < possessive.Length)
         {
             description.text = description.text.Replace(possessive[ApplicationManager.instance.language], character);
             effect.text = effect.text.Replace(possessive[ApplicationManager.instance.language], character);
@@ -69,8 +69,7 @@ public class PowerDisplayPanel : MonoBehaviour
             tokenImages[i].GetComponent<Image>().sprite = power.tokens[i].sprite;
             tokenTitles[i].GetComponent<Text>().text = power.tokens[i].names[ApplicationManager.instance.language];
             tokenTexts[i].GetComponent<Text>().text = power.tokens[i].descriptions[ApplicationManager.instance.language];
-            // Unlike above, this replacement runs with an empty character too, and indexes
-            // possessive by language, which fails for language 3 or higher.
+            // Unlike above, this replacement runs with an empty character too.
             tokenTexts[i].GetComponent<Text>().text = tokenTexts[i].GetComponent<Text>().text.Replace(possessive[ApplicationManager.instance.language], character);
         }
 
