@@ -47,9 +47,9 @@ public class PowerDisplayPanel : MonoBehaviour
 
         // An empty gendered variant falls back to variant 0, after substitution, so the fallback
         // text keeps its placeholder.
-        if (description.text == "")
+        if (description.text == "\n")
         {
-            description.text = power.descriptions[ApplicationManager.instance.language].texts[0];
+            description.text = power.descriptions[ApplicationManager.instance.language].texts[0] + "\n";
         }
         if (effect.text == "")
         {
