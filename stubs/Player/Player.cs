@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public class Player
 {
-    public const float FrameTime = 1f / 60f;
+    private const float FrameTime = 1f / 60f;
 
     private readonly GameObject canvas;
     private readonly UnityAction pointerDown;

@@ -24,11 +24,6 @@ namespace UnityEngine
         {
             return owner.GetComponentInChildren<T>(includeInactive);
         }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
-        }
     }
 
     public class Transform : Component

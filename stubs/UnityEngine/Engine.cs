@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> sceneRoots = new List<GameObject>();
         internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)>();
-        internal static readonly List<Object> doomed = new List<Object>();
+        internal static readonly List<GameObject> doomed = new List<GameObject>();
 
         const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -70,19 +70,10 @@ namespace UnityEngine
                 }
             }
 
-            foreach (Object obj in doomed)
+            foreach (GameObject gameObject in doomed)
             {
-                GameObject gameObject = obj as GameObject;
-                if (gameObject != null)
-                {
-                    gameObject.transform.SetParent(null);
-                    MarkDestroyed(gameObject);
-                }
-                else if (obj is Component component)
-                {
-                    component.gameObject.components.Remove(component);
-                    component.destroyed = true;
-                }
+                gameObject.transform.SetParent(null);
+                MarkDestroyed(gameObject);
             }
             doomed.Clear();
             Input.EndFrame();

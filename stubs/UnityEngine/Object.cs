@@ -45,11 +45,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes effect at the end of the frame: until then the object stays in place.
+        /// Takes effect at the end of the frame: until then the object stays in place. The scripts
+        /// destroy whole objects only.
         /// </summary>
         public static void Destroy(Object obj)
         {
-            Engine.doomed.Add(obj);
+            Engine.doomed.Add((GameObject)obj);
         }
 
         /// <summary>
