@@ -56,11 +56,11 @@ namespace UnityEngine
         /// <summary>
         /// Copies the whole hierarchy: names, active states and serialized fields, with references
         /// inside the copy pointed at their copies; then parents it, which wakes it in an active
-        /// scene.
+        /// scene. The scripts instantiate whole objects only.
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = (GameObject)(Object)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = Clone(source, map);
             copy.name = source.name + "(Clone)";
