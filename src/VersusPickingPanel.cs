@@ -300,13 +300,13 @@ public class VersusPickingPanel : MonoBehaviour
             else
             {
                 BatProfiler.instance.GetVersusSelectedSideParameters().currentExtraCharacter = null;
-                // With a null boss or no powers, the companion is cleared too and the previous
-                // badge is destroyed, but the reference is left as is.
                 bossPreviewSubImage = null;
             }
         }
         else
         {
+            // With a null boss or no powers, the companion is cleared too and the previous
+            // badge is destroyed, but the reference is left as is.
             BatProfiler.instance.GetVersusSelectedSideParameters().currentExtraCharacter = null;
         }
     }

@@ -115,6 +115,7 @@ public class JobTests
         Assert.Equal("Captain dim,Marshal dim,Grunt,Sniper dim", Pictures(Block(player.Run("click Grunt\nclick Captain"), "GoonPicking")));
         screen = Profiler().Run("click Harbor\nclick Syndicate\nclick Goons\nclick Thug");
         Assert.Equal("Thug,Enforcer dim", Pictures(Block(screen, "GoonPicking")));
+        Assert.All(new[] { 1, 2 }, n => Assert.Contains("Overlay off\n", Block(screen, "Goon(Clone)", n)));
     }
 
     [Fact]

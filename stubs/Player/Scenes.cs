@@ -133,6 +133,7 @@ public static class Scenes
         pickingPanel.vehicleButtonPrefab = WithChild<Text>(ButtonPrefab("Level", true), "Number");
         pickingPanel.gadgetButtonPrefab = ButtonPrefab("Gadget", true);
         pickingPanel.allyButtonPrefab = WithChild<Text>(WithChild<Image>(ButtonPrefab("Goon", true), "Overlay"), "Name");
+        pickingPanel.allyButtonPrefab.GetComponentsInChildren<Image>()[1].enabled = false;
         GameObject players = Node("Players", picking);
         pickingPanel.playerScrollingScrollRect = players.AddComponent<ScrollRect>();
         pickingPanel.playerScrollingScrollRect.horizontal = false;
