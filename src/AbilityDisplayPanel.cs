@@ -37,18 +37,8 @@ public class AbilityDisplayPanel : MonoBehaviour
 		condition.text = ability.conditions[ApplicationManager.instance.language].texts[baseGenderIndex];
 		effect.text = ability.effects[ApplicationManager.instance.language].texts[baseGenderIndex];
 
-		// One placeholder per language, in the same order as the language index. The length check
-		// skips the replacement for any language past the fourth.
-		string[] placeholders = { "[possessor]", "[possesseur]", "[poseedor]", "[Anwender]" };
-		if (character != "" && ApplicationManager.instance.language < placeholders.Length)
-		{
-			description.text = description.text.Replace(placeholders[ApplicationManager.instance.language], character);
-			condition.text = condition.text.Replace(placeholders[ApplicationManager.instance.language], character);
-			effect.text = effect.text.Replace(placeholders[ApplicationManager.instance.language], character);
-		}
-
 		// An empty variant for this gender falls back to the default text at index 0. This runs
-		// after the name replacement, so a fallback text keeps its placeholder.
+		// before the name replacement, so a fallback text gets the name too.
 		if (description.text == "")
 		{
 			description.text = ability.descriptions[ApplicationManager.instance.language].texts[0];
@@ -60,6 +50,16 @@ public class AbilityDisplayPanel : MonoBehaviour
 		if (effect.text == "")
 		{
 			effect.text = ability.effects[ApplicationManager.instance.language].texts[0];
+		}
+
+		// One placeholder per language, in the same order as the language index. The length check
+		// skips the replacement for any language past the fourth.
+		string[] placeholders = { "[possessor]", "[possesseur]", "[poseedor]", "[Anwender]" };
+		if (character != "" && ApplicationManager.instance.language < placeholders.Length)
+		{
+			description.text = description.text.Replace(placeholders[ApplicationManager.instance.language], character);
+			condition.text = condition.text.Replace(placeholders[ApplicationManager.instance.language], character);
+			effect.text = effect.text.Replace(placeholders[ApplicationManager.instance.language], character);
 		}
 
 		if (level != "")

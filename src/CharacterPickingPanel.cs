@@ -43,15 +43,23 @@ public class CharacterPickingPanel : MonoBehaviour
         {
             BatProfiler.instance.pickingRequired = false;
 
-            // The scan stops as soon as any reason to show the screen is found.
-            for (int i = 0; !BatProfiler.instance.pickingRequired && i < BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).players.Length; i++)
+            // The count stops as soon as any reason to show the screen is found, but every stored
+            // pick is still checked.
+            for (int i = 0; i < BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).players.Length; i++)
             {
                 // A stored pick that no longer meets its requirements is reset to the base
-                // character before counting.
+                // character before counting, and the belt and goon counts follow it.
                 if (BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().selectedPlayerCharacters[i] > 0 || BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().selectedPlayerAlternatives[i] > 0)
                 {
-                    if (!BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedPlayerCharacterData(i).CheckRequirements())
+                    CharacterData prev = BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedPlayerCharacterData(i);
+                    if (!prev.CheckRequirements())
+                    {
+                        CharacterData curr = BatProfiler.instance.GetSelectedScenarioSelectedSidePlayerCharacterData(i, 0, 0);
+                        BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().beltCount += curr.belt - prev.belt;
+                        BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().eliteCount += (curr.elite ? 1 : 0) - (prev.elite ? 1 : 0);
+                        BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().sbireCount += (curr.sbire ? 1 : 0) - (prev.sbire ? 1 : 0);
                         BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().SetPlayerSelection(i, 0, 0);
+                    }
                 }
 
                 int characterCount = 0;
@@ -87,7 +95,7 @@ public class CharacterPickingPanel : MonoBehaviour
             }
             // Overlord slots only count as a choice when more than one of their characters is
             // available.
-            for (int i = 0; !BatProfiler.instance.pickingRequired && i < BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).characters.Length; i++)
+            for (int i = 0; i < BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).characters.Length; i++)
             {
                 // A stored overlord pick that fails its requirements falls back to index 0.
                 if (BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().selectedOverlordCharacters[i] > 0 && !BatProfiler.instance.GetSelectedScenarioSelectedSideSelectedOverlordCharacterData(i).CheckRequirements())
@@ -250,9 +258,9 @@ public class CharacterPickingPanel : MonoBehaviour
                 if (BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).vehicle != null)
                 {
                     vehicleButton.gameObject.SetActive(true);
-                    // Mathf.Min keeps the bottom row at least 450 down. For example, 2 players
-                    // give -450 and 4 players give -600.
-                    vehicleButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(0.0f, Mathf.Min(-150.0f * BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).players.Length, -450.0f));
+                    // Mathf.Min keeps the bottom row at least 450 down. For example, 2 rows give
+                    // -450 and 4 rows give -600.
+                    vehicleButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(0.0f, Mathf.Min(-150.0f * characterScrollings.Count, -450.0f));
 
                     foreach (GameObject child in vehicleButtons)
                     {
@@ -290,7 +298,7 @@ public class CharacterPickingPanel : MonoBehaviour
 
                 if (BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).beltAccess)
                 {
-                    beltButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(150.0f, Mathf.Min(-150.0f * BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).players.Length, -450.0f));
+                    beltButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(150.0f, Mathf.Min(-150.0f * characterScrollings.Count, -450.0f));
                     beltButton.GetComponentInChildren<Text> (true).text = BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().beltCount.ToString();
                     // With no belt slots left, the gadget panel cannot be opened.
                     beltButton.interactable = BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().beltCount > 0;
@@ -337,7 +345,7 @@ public class CharacterPickingPanel : MonoBehaviour
 
                 if (BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).freeCommand)
                 {
-                    goonButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(300.0f, Mathf.Min(-150.0f * BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).players.Length, -450.0f));
+                    goonButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(300.0f, Mathf.Min(-150.0f * characterScrollings.Count, -450.0f));
                     goonButton.GetComponentInChildren<Text> (true).text = (BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().eliteCount + BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().sbireCount).ToString();
                     // The button is enabled only when at least one elite or sbire can be picked.
                     goonButton.interactable = (BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().eliteCount + BatProfiler.instance.GetSelectedScenarioSelectedSideParameters().sbireCount) > 0;
@@ -431,7 +439,7 @@ public class CharacterPickingPanel : MonoBehaviour
                     }
                 }
 
-                float playerScrollingHeight = BatProfiler.instance.GetSelectedScenarioSide(scenarioSideIndex).players.Length * 150.0f;
+                float playerScrollingHeight = characterScrollings.Count * 150.0f;
                 // One extra row is reserved when any of the three bottom buttons is shown.
                 if (vehicleButton.gameObject.activeSelf || beltButton.gameObject.activeSelf || goonButton.gameObject.activeSelf)
                     playerScrollingHeight += 150.0f;

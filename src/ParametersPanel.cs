@@ -20,9 +20,8 @@ public class ParametersPanel : MonoBehaviour
             languages[i].color = currentLanguage == i ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.5f);
         }
 
-        // A zero first toggle is read as no saved settings, so the scene defaults are written; a
-        // deliberately saved off first toggle also triggers this.
-        if (PlayerPrefs.GetInt(parameters[0].name) == 0)
+        // A missing first toggle is read as no saved settings, so the scene defaults are written.
+        if (!PlayerPrefs.HasKey(parameters[0].name))
         {
             for (int i = 0; i < parameters.Length; ++i)
             {
@@ -37,7 +36,7 @@ public class ParametersPanel : MonoBehaviour
 
     /// <summary>
     /// Saving stores language and toggles, then rebuilds the scenario list so names use the new
-    /// language; cancelling reloads stored values into the UI.
+    /// language; cancelling reloads stored values into the UI and relabels it.
     /// </summary>
     public void Exit(bool save)
     {
@@ -59,6 +58,7 @@ public class ParametersPanel : MonoBehaviour
             {
                 languages[i].color = currentLanguage == i ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.5f);
             }
+            gameObject.BroadcastMessage("SetLanguage", currentLanguage);
             for (int i = 0; i < parameters.Length; ++i)
             {
                 parameters[i].isOn = PlayerPrefs.GetInt(parameters[i].name) > 0;

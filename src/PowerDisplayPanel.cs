@@ -35,6 +35,17 @@ public class PowerDisplayPanel : MonoBehaviour
         }
         effect.text = power.effects[ApplicationManager.instance.language].texts[index];
 
+        // An empty gendered variant falls back to variant 0, before substitution, so the fallback
+        // text gets the name too.
+        if (description.text == "\n")
+        {
+            description.text = power.descriptions[ApplicationManager.instance.language].texts[0] + "\n";
+        }
+        if (effect.text == "")
+        {
+            effect.text = power.effects[ApplicationManager.instance.language].texts[0];
+        }
+
         // One placeholder per language, in the same order as the language index. The length check
         // skips the replacement for any language past the fourth.
         string[] possessive = { "[possessor]", "[possesseur]", "[poseedor]", "[Anwender]" };
@@ -43,17 +54,6 @@ public class PowerDisplayPanel : MonoBehaviour
         {
             description.text = description.text.Replace(possessive[ApplicationManager.instance.language], character);
             effect.text = effect.text.Replace(possessive[ApplicationManager.instance.language], character);
-        }
-
-        // An empty gendered variant falls back to variant 0, after substitution, so the fallback
-        // text keeps its placeholder.
-        if (description.text == "\n")
-        {
-            description.text = power.descriptions[ApplicationManager.instance.language].texts[0] + "\n";
-        }
-        if (effect.text == "")
-        {
-            effect.text = power.effects[ApplicationManager.instance.language].texts[0];
         }
 
         // Slots beyond the power's token count are hidden; more tokens than slots would throw

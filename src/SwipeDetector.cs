@@ -11,7 +11,7 @@ public class SwipeDetector : MonoBehaviour
     /// Maximum angle in degrees by which a swipe may diverge
     /// from east or west in order to be detected as a swipe
     /// </summary>
-    public float swipingMaximumAngle = 0.5340708f;
+    public float swipingMaximumAngle = 30.6f;
 
     /// <summary>
     /// Minimum number of pixels a swipe must cover in order

@@ -50,6 +50,7 @@ public class JobTests
         Assert.Contains("Count \"3\"", Block(screen, "Belt"));
         Assert.Contains("Count \"1\"", Block(screen, "Goons"));
         Assert.NotEqual("", Block(screen, "Vehicle"));
+        Assert.Equal(600f, BatProfiler.instance.characterPickingPanel.playerScrollingContentTransform.sizeDelta.y);
         screen = Profiler().Run("click Harbor\nclick Syndicate");
         Assert.Equal("Kingpin,Smuggler dim", Pictures(Block(screen, "Players")));
         Assert.Equal("", Block(screen, "Belt") + Block(screen, "Vehicle"));
@@ -336,6 +337,7 @@ public class JobTests
         Player player = Planner();
         Assert.Equal("Screen1", Shown(player.Run("click To2\nswipe 100 0 5")));
         Assert.Equal("Screen2", Shown(player.Run("swipe -100 0 5")));
+        Assert.Equal("Screen1", Shown(player.Run("swipe 100 10 5")));
     }
 
     public static string Shown(string screen)

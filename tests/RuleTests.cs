@@ -101,23 +101,26 @@ public class RuleTests
         Assert.Contains("Count \"3\"", Block(screen, "Belt"));
         Assert.Contains("Count \"1\"", Block(screen, "Goons"));
         Assert.Contains("Count \"4\"", Block(player.Run("click VigilArmored\nclick VigilArmored"), "Belt"));
-        player.Run("key Escape\nkey Escape\nclick Settings\nclick ExpansionBox\nclick Save\nclick Harbor\nclick Wardens\nclick VigilShadow");
+        player.Run("key Escape\nkey Escape\nclick Settings\nclick ExpansionBox\nclick Save\nclick Harbor\nclick Wardens\nclick VigilShadow\nclick Raven");
         screen = player.Run("key Escape\nkey Escape\nclick Settings\nclick ExpansionBox\nclick Save\nclick Harbor\nclick Wardens");
         Assert.Equal("Vigil,VigilArmored dim,Lynx dim", Pictures(Block(screen, "Row(Clone)")));
+        Assert.Equal("Sparrow,Finch dim", Pictures(Block(screen, "Row(Clone)", 2)));
+        Assert.Contains("Count \"3\"", Block(screen, "Belt"));
+        Assert.Contains("Count \"1\"", Block(screen, "Goons"));
     }
 
     [Fact]
     public void PopupsShiftTheGenderIndexAndFallBackToTheDefaultVariant()
     {
         string popup = Block(Profiler().Run("click Harbor\nclick Wardens\nclick Confirm\nclick Leap"), "AbilityPopup");
-        Assert.Contains("Description \"EN Leap d0: [possessor] +2\"", popup);
-        Assert.Contains("Condition \"EN c0: [possessor]\"", popup);
+        Assert.Contains("Description \"EN Leap d0: Vigil +2\"", popup);
+        Assert.Contains("Condition \"EN c0: Vigil\"", popup);
         popup = Block(Profiler().Run("click Versus2\nclick Add2\nclick Warlord\nclick Confirm\nclick Surge"), "PowerPopup");
         Assert.Contains("Description \"EN Surge d8: Warlord\\n\"", popup);
         Assert.Contains("Effect \"EN Surge e5: Warlord\"", popup);
         popup = Block(Profiler().Run("click Versus1\nclick Add2\nclick Tyrant\nclick Confirm\nclick Domain"), "PowerPopup");
-        Assert.Contains("Description \"EN Domain d0: [possessor]\\n\"", popup);
-        Assert.Contains("Effect \"EN Domain e0: [possessor]\"", popup);
+        Assert.Contains("Description \"EN Domain d0: Tyrant\\n\"", popup);
+        Assert.Contains("Effect \"EN Domain e0: Tyrant\"", popup);
     }
 
     [Fact]
@@ -154,15 +157,15 @@ public class RuleTests
     }
 
     [Fact]
-    public void SettingsWriteTheSceneDefaultsOnFirstRunOrWhenTheFirstToggleIsOff()
+    public void SettingsWriteTheSceneDefaultsOnlyOnFirstRun()
     {
         string prefs = NewPrefs();
         Profiler(prefs);
         Assert.Contains("ExpansionBox\t0", File.ReadAllText(prefs));
         string screen = Profiler(NewPrefs("BaseBox\t0\nExpansionBox\t1\n")).Run("click Settings");
-        Assert.DoesNotContain("Sewers", screen);
-        Assert.Contains("BaseBox (on)", screen);
-        Assert.Contains("ExpansionBox (off)", screen);
+        Assert.Contains("Sewers", screen);
+        Assert.Contains("BaseBox (off)", screen);
+        Assert.Contains("ExpansionBox (on)", screen);
     }
 
     [Fact]
@@ -171,7 +174,7 @@ public class RuleTests
         Player player = Planner();
         player.Run("click To2\nclick Back");
         Assert.Equal("Screen1", JobTests.Shown(player.Run("swipe -30 0 3")));
-        Assert.Equal("Screen1", JobTests.Shown(player.Run("swipe -100 5 5")));
+        Assert.Equal("Screen1", JobTests.Shown(player.Run("swipe -100 70 5")));
         Assert.Equal("Screen1", JobTests.Shown(player.Run("swipe -100 0 150")));
         player.Run("swipe -20 0 2");
         Input.mousePosition = new Vector3(100, 400, 0);
